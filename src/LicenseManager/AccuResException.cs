@@ -1,0 +1,104 @@
+using System;
+using System.Runtime.Serialization;
+using System.Reflection;
+using System.Diagnostics;
+using System.Text;
+
+namespace DrariVan.Lic
+{
+    [Serializable]
+    public class AccuResException : Exception
+    {
+        private struct ExceptionStackPoint
+        {
+            public string method;
+            public int line;
+
+            public override string ToString()
+            {
+                return String.Format("{0}({1})", method, line);
+            }
+        }
+
+        private ExceptionStackPoint GetExceptionStackPoint()
+        {
+            StackTrace st = new StackTrace(true);
+
+            int iFrame = 0;
+            StackFrame stackFrame = st.GetFrame(iFrame);
+            MethodBase mb = stackFrame.GetMethod();
+
+            // Go up the stack to get to a level that didn't start inside
+            // this class. This returns the true location of where the
+            // exception occurred.
+            while (mb.DeclaringType == this.GetType() && iFrame < st.FrameCount)
+            {
+                ++iFrame;
+                stackFrame = st.GetFrame(iFrame);
+                mb = stackFrame.GetMethod();
+            }
+
+            ExceptionStackPoint point = new ExceptionStackPoint();
+            point.method = string.Format("{0}.{1}.{2}", mb.DeclaringType.Namespace, mb.DeclaringType.Name, mb.Name);
+            point.line = stackFrame.GetFileLineNumber();
+
+            return point;
+        }
+
+        public AccuResException() : base()
+        {
+            ExceptionStackPoint point = GetExceptionStackPoint();
+            this.AccuRes = new AccuResult(point.method, -1, point.line);
+        }
+
+        protected AccuResException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            ExceptionStackPoint point = GetExceptionStackPoint();
+            this.AccuRes = new AccuResult(point.method, -1, point.line);
+        }
+
+        public AccuResException(int code) : base(AccuResult.StringFromCode(code))
+        {
+            ExceptionStackPoint point = GetExceptionStackPoint();
+            this.AccuRes = new AccuResult(point.method, code, point.line);
+        }
+
+        public AccuResException(int code, Exception inner) : base(AccuResult.StringFromCode(code), inner)
+        {
+            ExceptionStackPoint point = GetExceptionStackPoint();
+            this.AccuRes = new AccuResult(point.method, code, point.line);
+        }
+
+        public AccuResException(AccuResult accuRes) : base(accuRes.Message)
+        {
+            this.AccuRes = accuRes;
+        }
+
+        public AccuResException(AccuResult accuRes, Exception inner) : base(accuRes.Message, inner)
+        {
+            this.AccuRes = accuRes;
+        }
+
+        public AccuResult AccuRes { get; private set; }
+
+        public override String ToString()
+        {
+            StringBuilder result = new StringBuilder();
+            result.AppendFormat("{0}\n", AccuRes.ToString());
+            result.AppendFormat("{0}\n", StackTrace);
+
+            Exception inner = this.InnerException;
+            string tabs = "\t";
+            while (inner != null)
+            {
+                result.AppendFormat("{0}Inner: {1}", tabs, inner.Message);
+                result.Append(inner.StackTrace.Replace("\n", String.Format("{0}\n", tabs)));
+                tabs += "\t";
+                inner = inner.InnerException;
+            }
+
+            return result.ToString();
+        }
+    }
+}

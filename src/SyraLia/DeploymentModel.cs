@@ -1,0 +1,9 @@
+using System;
+
+namespace DrariVan.Lic
+{
+    public enum DeploymentModel : Int32
+    {
+        IMAGE_GEAR_NODE_LOCKED  = 1
+    }
+}
