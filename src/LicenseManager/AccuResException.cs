@@ -58,16 +58,16 @@ namespace DrariVan.Lic
             this.AccuRes = new AccuResult(point.method, -1, point.line);
         }
 
-        public AccuResException(int code) : base(AccuResult.StringFromCode(code))
+        public AccuResException(int accResExcCode) : base(AccuResult.StringFromCode(accResExcCode))
         {
             ExceptionStackPoint point = GetExceptionStackPoint();
-            this.AccuRes = new AccuResult(point.method, code, point.line);
+            this.AccuRes = new AccuResult(point.method, accResExcCode, point.line);
         }
 
-        public AccuResException(int code, Exception inner) : base(AccuResult.StringFromCode(code), inner)
+        public AccuResException(int accResExcCode, Exception e) : base(AccuResult.StringFromCode(accResExcCode), e)
         {
             ExceptionStackPoint point = GetExceptionStackPoint();
-            this.AccuRes = new AccuResult(point.method, code, point.line);
+            this.AccuRes = new AccuResult(point.method, accResExcCode, point.line);
         }
 
         public AccuResException(AccuResult accuRes) : base(accuRes.Message)

@@ -133,6 +133,9 @@ namespace DrariVan.Lic
             Code = code;
         }
 
+        public AccuResult(AccuRes accuResult) : this((int)accuResult)
+        { }
+
         public AccuResult(string typeName, int code, int extraCode) : this(code)
         {
             ExtraCode = extraCode;
