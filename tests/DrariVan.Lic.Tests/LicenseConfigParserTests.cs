@@ -31,6 +31,13 @@ namespace DrariVan.Lic.Tests
             return LicenseConfigParser.ParseLicenseConfiguration(EncodingHelper.base64Encode(Configuration), "19.1");
         }
 
+        public static License ParseLicense(string accessKey, string elements)
+        {
+            string configuration = string.Format("<LicenseConfiguration xmlns=\"http://www.drarivan.com/licensing\" Version=\"19.1\">" +
+                "<Licenses><License><AccessKey>{0}</AccessKey>{1}</License></Licenses></LicenseConfiguration>", accessKey, elements);
+            return LicenseConfigParser.ParseLicenseConfiguration(EncodingHelper.base64Encode(configuration), "19.1")[accessKey];
+        }
+
         [Fact]
         public void ParsesEachLicenseOfTheConfiguration()
         {

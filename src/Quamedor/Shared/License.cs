@@ -417,7 +417,6 @@ namespace DrariVan.Lic
                 if (this.Duration != that.Duration) return false;
                 if (this.Edition != that.Edition) return false;
                 if (this.EnvExchangeTimeout != that.EnvExchangeTimeout) return false;
-                if (this.EvaluationPlatform != that.EvaluationPlatform) return false;
                 if (this.ExpirationDate != that.ExpirationDate) return false;
                 if (this.LicenseKey != that.LicenseKey) return false;
                 if (this.LicenseKeyGenerationDate != that.LicenseKeyGenerationDate) return false;
@@ -559,7 +558,6 @@ namespace DrariVan.Lic
             if (this.Duration != that.Duration) AddDiff(sb, "Duration", this, that);
             if (this.Edition != that.Edition) AddDiff(sb, "Edition", this, that);
             if (this.EnvExchangeTimeout != that.EnvExchangeTimeout) AddDiff(sb, "EnvExchangeTimeout", this, that);
-            if (this.EvaluationPlatform != that.EvaluationPlatform) AddDiff(sb, "EvaluationPlatform", this, that);
             if (this.ExpirationDate != that.ExpirationDate) AddDiff(sb, "ExpirationDate", this, that);
             if (this.LicenseKey != that.LicenseKey) AddDiff(sb, "LicenseKey", this, that);
             if (this.LicenseKeyGenerationDate != that.LicenseKeyGenerationDate) AddDiff(sb, "LicenseKeyGenerationDate", this, that);

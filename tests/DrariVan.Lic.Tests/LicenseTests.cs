@@ -1,0 +1,41 @@
+using DrariVan.Lic;
+using Xunit;
+
+namespace DrariVan.Lic.Tests
+{
+    public class LicenseTests
+    {
+        [Fact]
+        public void ComparesLicensesParsedFromOneConfiguration()
+        {
+            LicenseDictionary licenses = LicenseConfigParserTests.Parse();
+            License eval = licenses["EVAL-1"];
+            License product = licenses["PROD-1"];
+
+            Assert.True(eval.Equals(LicenseConfigParserTests.Parse()["EVAL-1"]));
+            Assert.True(product.Equals(LicenseConfigParserTests.Parse()["PROD-1"]));
+            Assert.False(eval.Equals(product));
+
+            string diff = eval.Diff(product);
+            Assert.Contains("AccessKey: 'EVAL-1' != 'PROD-1'", diff);
+            Assert.Contains("Category: '1' != '2'", diff);
+            Assert.Contains("Hardware: ", diff);
+            Assert.DoesNotContain("Product: ", diff);
+            Assert.Contains("AccessKey: EVAL-1", eval.ToString());
+        }
+
+        [Fact]
+        public void TargetsComeFromTheHardwareElseFromTheFeatures()
+        {
+            License hardware = LicenseConfigParserTests.ParseLicense("HW-1", "<Product ID=\"5\" /><VersionLast>19.1</VersionLast><Platforms>" +
+                "<Platform ID=\"1\"><Features>1</Features></Platform>" +
+                "<Platform ID=\"3\"><RegisteredHardware>HOST-0123456789</RegisteredHardware></Platform></Platforms>");
+            License none = LicenseConfigParserTests.ParseLicense("NONE-1", "<VersionLast>19.1</VersionLast>");
+
+            Assert.Equal(new string[] { "5-3-19" }, hardware.Targets);
+            Assert.Equal(new string[] { "5-1-19", "5-2-19" }, LicenseConfigParserTests.Parse()["PROD-1"].Targets);
+            AccuResException e = Assert.Throws<AccuResException>(() => none.Targets);
+            Assert.Equal(AccuResult.ERR_LIC_ATTRIBUTES_MISSING, e.AccuRes.Code);
+        }
+    }
+}
