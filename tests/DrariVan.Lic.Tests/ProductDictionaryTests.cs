@@ -15,6 +15,9 @@ namespace DrariVan.Lic.Tests
             Assert.Single(items);
             Assert.Equal("first", items[new ProductDictionaryKey(5, 1, "19.1")]);
             Assert.Null(items.Get(new ProductDictionaryKey(5, 2, "19.1")));
+
+            items[new ProductDictionaryKey(5, 1, "19.1")] = "third";
+            Assert.Equal("third", items.Get(new ProductDictionaryKey(5, 1, "19.1")));
         }
 
         [Fact]
@@ -29,6 +32,7 @@ namespace DrariVan.Lic.Tests
             Assert.False(large.IsProperSubsetOf(new HashSet<int>(large)));
             Assert.True(large.SetEquals(new HashSet<int>(large)));
             Assert.False(large.SetEquals(new HashSet<int>(new int[] { 1, 3 })));
+            Assert.True(large.SetEquals(new HashSet<int>(new int[] { 2, 1, 2 })));
         }
     }
 }

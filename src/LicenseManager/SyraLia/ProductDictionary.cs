@@ -68,7 +68,7 @@ namespace DrariVan.Lic
             }
             set
             {
-                this.dictionary.Add(key, value);
+                this.dictionary[key] = value;
             }
         }
 

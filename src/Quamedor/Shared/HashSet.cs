@@ -25,7 +25,7 @@ namespace DrariVan.Lic
 
         public void Add(T t)
         {
-            dictionary.Add(t, t);
+            dictionary[t] = t;
 
 
         }
