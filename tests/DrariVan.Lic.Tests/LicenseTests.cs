@@ -5,6 +5,11 @@ namespace DrariVan.Lic.Tests
 {
     public class LicenseTests
     {
+        class CopiedLicense : License
+        {
+            public CopiedLicense(License that) : base(that) { }
+        }
+
         [Fact]
         public void ComparesLicensesParsedFromOneConfiguration()
         {
@@ -22,6 +27,22 @@ namespace DrariVan.Lic.Tests
             Assert.Contains("Hardware: ", diff);
             Assert.DoesNotContain("Product: ", diff);
             Assert.Contains("AccessKey: EVAL-1", eval.ToString());
+        }
+
+        [Fact]
+        public void EqualLicensesAndCopiesHashAlike()
+        {
+            License eval = LicenseConfigParserTests.Parse()["EVAL-1"];
+            License product = LicenseConfigParserTests.Parse()["PROD-1"];
+            License runtime = LicenseConfigParserTests.ParseLicense("RT-1", "<Category ID=\"3\" /><Platforms>" +
+                "<Platform ID=\"1\"><Features>1</Features></Platform></Platforms>");
+            License copy = new CopiedLicense(eval);
+
+            Assert.Equal(eval.GetHashCode(), LicenseConfigParserTests.Parse()["EVAL-1"].GetHashCode());
+            Assert.Equal(product.GetHashCode(), LicenseConfigParserTests.Parse()["PROD-1"].GetHashCode());
+            Assert.Equal(runtime.GetHashCode(), new CopiedLicense(runtime).GetHashCode());
+            Assert.True(copy.Equals(eval));
+            Assert.Equal(eval.GetHashCode(), copy.GetHashCode());
         }
 
         [Fact]

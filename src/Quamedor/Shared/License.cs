@@ -111,6 +111,7 @@ namespace DrariVan.Lic
             this.LicenseKeyVersion = that.LicenseKeyVersion;
             this.LicenseKeyGenerationDate = that.LicenseKeyGenerationDate;
             this.EnvExchangeTimeout = that.EnvExchangeTimeout;
+            this.StorageType = that.StorageType;
             this.Features = new PlatformFeatures(that.Features);
             this.Hardware = new HardwareList(that.Hardware);
             this.ActiveXUrls = new UrlList(that.ActiveXUrls);
@@ -481,39 +482,40 @@ namespace DrariVan.Lic
             int hash = 31;
             unchecked
             {
-                hash = 13 * hash + this.AccessKey.GetHashCode();
-                hash = 13 * hash + this.AccountProductId.GetHashCode();
-                hash = 13 * hash + this.AppName.GetHashCode();
-                hash = 13 * hash + this.BaseURL.GetHashCode();
+                hash = 13 * hash + (this.AccessKey ?? "").GetHashCode();
+                hash = 13 * hash + (this.AccountProductId ?? "").GetHashCode();
+                hash = 13 * hash + (this.AppName ?? "").GetHashCode();
+                hash = 13 * hash + (this.BaseURL ?? "").GetHashCode();
                 hash = 13 * hash + this.Category.GetHashCode();
-                hash = 13 * hash + this.DomainName.GetHashCode();
+                hash = 13 * hash + (this.DomainName ?? "").GetHashCode();
                 hash = 13 * hash + this.Duration.GetHashCode();
-                hash = 13 * hash + this.Edition.GetHashCode();
+                hash = 13 * hash + (this.Edition ?? "").GetHashCode();
                 hash = 13 * hash + this.EnvExchangeTimeout.GetHashCode();
-                hash = 13 * hash + this.EvaluationPlatform.GetHashCode();
+                if ((this.IsEvaluationLicense || this.IsDevelopmentLicense) && 1 == this.Features.Count)
+                    hash = 13 * hash + this.EvaluationPlatform.GetHashCode();
                 hash = 13 * hash + this.ExpirationDate.GetHashCode();
-                hash = 13 * hash + this.LicenseKey.GetHashCode();
+                hash = 13 * hash + (this.LicenseKey ?? "").GetHashCode();
                 hash = 13 * hash + this.LicenseKeyGenerationDate.GetHashCode();
                 hash = 13 * hash + this.LicenseKeyVersion.GetHashCode();
                 hash = 13 * hash + this.MaximumRegistrations.GetHashCode();
                 hash = 13 * hash + this.MaxTrials.GetHashCode();
-                hash = 13 * hash + this.NetMask.GetHashCode();
+                hash = 13 * hash + (this.NetMask ?? "").GetHashCode();
                 hash = 13 * hash + this.OEMLicense.GetHashCode();
-                hash = 13 * hash + this.ParentAccessKey.GetHashCode();
-                hash = 13 * hash + this.ParentName.GetHashCode();
+                hash = 13 * hash + (this.ParentAccessKey ?? "").GetHashCode();
+                hash = 13 * hash + (this.ParentName ?? "").GetHashCode();
                 hash = 13 * hash + this.Product.GetHashCode();
-                hash = 13 * hash + this.ProductDescription.GetHashCode();
-                hash = 13 * hash + this.ProductName.GetHashCode();
+                hash = 13 * hash + (this.ProductDescription ?? "").GetHashCode();
+                hash = 13 * hash + (this.ProductName ?? "").GetHashCode();
                 hash = 13 * hash + this.RestMand.GetHashCode();
-                hash = 13 * hash + this.SolutionKey.GetHashCode();
+                hash = 13 * hash + (this.SolutionKey ?? "").GetHashCode();
                 hash = 13 * hash + this.StorageType.GetHashCode();
-                hash = 13 * hash + this.Targets.GetHashCode();
-                hash = 13 * hash + this.VersionFirst.GetHashCode();
-                hash = 13 * hash + this.VersionLast.GetHashCode();
-                hash = 13 * hash + this.Hardware.GetHashCode();
-                hash = 13 * hash + this.Features.GetHashCode();
-                hash = 13 * hash + this.ActiveXUrls.GetHashCode();
-                hash = 13 * hash + this.MetaAttributes.GetHashCode();
+                hash = 13 * hash + string.Join(",", this.Targets).GetHashCode();
+                hash = 13 * hash + (this.VersionFirst ?? "").GetHashCode();
+                hash = 13 * hash + (this.VersionLast ?? "").GetHashCode();
+                hash = 13 * hash + this.Hardware.Count.GetHashCode();
+                hash = 13 * hash + this.Features.Count.GetHashCode();
+                hash = 13 * hash + new HashSet<string>(this.ActiveXUrls.ToArray()).Count.GetHashCode();
+                hash = 13 * hash + this.MetaAttributes.Count.GetHashCode();
             }
             return hash;
         }
