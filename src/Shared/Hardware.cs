@@ -40,7 +40,7 @@ namespace DrariVan.Lic
                 int count = 0;
                 if (!string.IsNullOrEmpty(HardwareInformation))
                 {
-                    count = HardwareInformation.Split(new char[] { ',' }).Length + 1;
+                    count = HardwareInformation.Split(new char[] { ',' }).Length;
                 }
 
                 return count;
@@ -117,7 +117,7 @@ namespace DrariVan.Lic
                 else // Figure out what type of prefix needs to be applied
                 {
                     // Allow for : or - between the groups, and exclude surrounding char from being matched
-                    Regex hddRegEx = new Regex(@"(?<![\w-])([0-9A-Fa-f]{2,4}([:-])[0-9A-Fa-f]{2,4})(?![\w-])");
+                    Regex hddRegEx = new Regex(@"(?<![\w:-])([0-9A-Fa-f]{2,4}([:-])[0-9A-Fa-f]{2,4})(?![\w:-])");
                     if (hddRegEx.IsMatch(value))
                     {
                         prefixedHardware += string.Format("HDD-{0}", value);
@@ -126,7 +126,7 @@ namespace DrariVan.Lic
 
                     // Match any order of digits and letters, as long as they're separated by : or -, followed by 6 sets of 2 characters,
                     // as long as they only contain the valid hexidecimal digits.
-                    Regex macRegEx = new Regex(@"(?<![\w-])([0-9A-Fa-f]{2}[:-]){5}([0-9A-F]{2})(?![\w-])");
+                    Regex macRegEx = new Regex(@"(?<![\w-])([0-9A-Fa-f]{2}[:-]){5}([0-9A-Fa-f]{2})(?![\w-])");
                     if (macRegEx.IsMatch(value))
                     {
                         prefixedHardware += string.Format("MAC-{0}", value);

@@ -165,7 +165,7 @@ namespace DrariVan.Lic
             {
                 if (!hardware.ContainsHardware(hardwareId))
                 {
-                    if ((hardware.HardwareCount > maxRegistrations) && (-1 != maxRegistrations))
+                    if ((hardware.HardwareCount >= maxRegistrations) && (-1 != maxRegistrations))
                     {
                         return AddHardwareResult.ExceedsMaxRegistrations;
                     }
@@ -205,7 +205,7 @@ namespace DrariVan.Lic
                 {
                     if (!this[platformId].ContainsHardware(hardwareId))
                     {
-                        if (this[platformId].HardwareCount > maxRegistrations)
+                        if (this[platformId].HardwareCount >= maxRegistrations)
                         {
                             return AddHardwareResult.ExceedsMaxRegistrations;
                         }

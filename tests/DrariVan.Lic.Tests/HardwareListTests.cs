@@ -21,6 +21,8 @@ namespace DrariVan.Lic.Tests
         {
             Assert.Equal("HDD-1245-A1FE,MAC-00-19-B9-41-C0-21,HOST-0123456789,mac-0C-41-02-D9-7B-05",
                 Hardware.PrefixHardwareInformation("1245-A1FE, 00-19-B9-41-C0-21,0123456789,mac-0C-41-02-D9-7B-05"));
+            Assert.Equal("MAC-00:19:B9:41:C0:21,MAC-00-19-b9-41-c0-2f",
+                Hardware.PrefixHardwareInformation("00:19:B9:41:C0:21,00-19-b9-41-c0-2f"));
         }
 
         [Fact]
@@ -34,6 +36,7 @@ namespace DrariVan.Lic.Tests
             Assert.Equal(AddHardwareResult.HardwareAdded, list.AddHardware(Host, -1));
             Assert.Equal("HDD-1245-A1FE,MAC-00-19-B9-41-C0-21,HOST-0123456789", list.GetPlatform(1).HardwareInformation);
             Assert.Equal("MAC-00-19-B9-41-C0-21,HOST-0123456789", list.GetPlatform(2).HardwareInformation);
+            Assert.Equal(3, list.GetPlatform(1).HardwareCount);
         }
 
         [Fact]
