@@ -34,7 +34,7 @@ namespace DrariVan.Lic
                     {
                         keyObj = parentKeyObj.CreateSubKey( pathInfo[ i ] );
                         if ( null == keyObj )
-                            throw new AccuResException( new AccuResult( clsType, -200, 10 ) );
+                            throw new AccuResException( new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 10 ) );
                         parentKeyObj.Close();
                         parentKeyObj = keyObj;
                         keyObj = null;
@@ -48,7 +48,7 @@ namespace DrariVan.Lic
                         {
                             keyObj = parentKeyObj.CreateSubKey( pathInfo[ 0 ] );
                             if ( null == keyObj )
-                                throw new AccuResException( new AccuResult( clsType, -200, 20 ) );
+                                throw new AccuResException( new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 20 ) );
                             parentKeyObj.Close();
                             parentKeyObj = keyObj;
                             keyObj = null;
@@ -59,12 +59,12 @@ namespace DrariVan.Lic
                             parentKeyObj = null;
                             keyObj = oldKeyObj.OpenSubKey( pathInfo[ i - 1 ], true );
                             if ( null == keyObj )
-                                throw new AccuResException( new AccuResult( clsType, -200, 30 ) );
+                                throw new AccuResException( new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 30 ) );
                             oldKeyObj.Close();
                             oldKeyObj = null;
                             parentKeyObj = keyObj.CreateSubKey( pathInfo[ i ] );
                             if ( null == parentKeyObj )
-                                throw new AccuResException( new AccuResult( clsType, -200, 40 ) );
+                                throw new AccuResException( new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 40 ) );
                             keyObj.Close();
                             keyObj = null;
                         }
@@ -88,7 +88,7 @@ namespace DrariVan.Lic
                                 keyValue = "";
                                 parentKeyObj.Close();
                                 keyObj.Close();
-                                return new AccuResult( 10 );
+                                return new AccuResult( AccuResult.REGISTRY_VALUE_FOUND );
                             }
                             else
                             {
@@ -118,7 +118,7 @@ namespace DrariVan.Lic
                         {	// alles okay
                             parentKeyObj.Close();
                             keyObj.Close();
-                            return new AccuResult( 10 );
+                            return new AccuResult( AccuResult.REGISTRY_VALUE_FOUND );
                         }
                         else
                         {
@@ -127,7 +127,7 @@ namespace DrariVan.Lic
                             keyObj = null;
                             keyObj = parentKeyObj.OpenSubKey( pathInfo[ i ], true );
                             if ( null == keyObj )
-                                throw new AccuResException( new AccuResult( clsType, -200, 50 ) );
+                                throw new AccuResException( new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 50 ) );
                             parentKeyObj.Close();
                             parentKeyObj = keyObj;
                             continue;
@@ -143,7 +143,7 @@ namespace DrariVan.Lic
                     keyObj = null;
                 }
                 regKey = parentKeyObj;
-                return new AccuResult( 11 );
+                return new AccuResult( AccuResult.REGISTRY_KEY_OPENED );
             }
             catch ( Exception e )
             {
@@ -163,7 +163,7 @@ namespace DrariVan.Lic
                 if ( e is AccuResException )
                     res = ( (AccuResException)e ).AccuRes;
                 else
-                    res = new AccuResult( clsType, -200, 60 );
+                    res = new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 60 );
                 return res;
             }
         }

@@ -50,7 +50,7 @@ namespace DrariVan.Lic
 
             if ( result == null )
             {
-                throw new AccuResException( -60 );
+                throw new AccuResException( AccuResult.ERR_SOLUTION_NAME_INVALID );
             }
 
             return result;

@@ -30,7 +30,7 @@ namespace DrariVan.Lic
 
             if (string.IsNullOrEmpty(licenseConfig))
             {
-                throw new AccuResException(-253);
+                throw new AccuResException(AccuResult.ERR_FILE_CONTENTS_INVALID);
             }
 
             XmlDocument license_document = new XmlDocument();
@@ -42,7 +42,7 @@ namespace DrariVan.Lic
 
             if (license_document.DocumentElement.Attributes["Version"].Value != version)
             {
-                throw new AccuResException(-253);
+                throw new AccuResException(AccuResult.ERR_FILE_CONTENTS_INVALID);
             }
 
             XmlNodeList license_node_list = license_document.SelectNodes("/lic:LicenseConfiguration/lic:Licenses/lic:License", nsmgr);

@@ -292,7 +292,7 @@ namespace DrariVan.Lic
                 if (Category == 1 || Category == 2)
                     return Features.SinglePlatform;
                 else
-                    throw new AccuResException(-1);
+                    throw new AccuResException(AccuResult.ERR_GEN_ERROR);
             }
         }
 
@@ -303,7 +303,7 @@ namespace DrariVan.Lic
             get
             {
                 if (Category == 2) return Features.Platforms;
-                else throw new AccuResException(-1);
+                else throw new AccuResException(AccuResult.ERR_GEN_ERROR);
             }
         }
         public short[] RuntimePlatforms
@@ -311,7 +311,7 @@ namespace DrariVan.Lic
             get
             {
                 if (Category == 3 || Category == 1) return Features.Platforms;
-                else throw new AccuResException(-1);
+                else throw new AccuResException(AccuResult.ERR_GEN_ERROR);
             }
         }
 
@@ -339,7 +339,7 @@ namespace DrariVan.Lic
                     }
                     else
                     {
-                        throw new AccuResException(-72);
+                        throw new AccuResException(AccuResult.ERR_LIC_ATTRIBUTES_MISSING);
                     }
                 }
                 return targets.ToArray();

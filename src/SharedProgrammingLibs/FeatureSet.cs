@@ -96,8 +96,8 @@ namespace DrariVan.Lic
 				throw new ArgumentException( "Object is not a Features" );
 			}
 
-			bool thisContainsFeaturesKey = Contains( 0 );
-			bool thatContainsFeaturesKey = that.Contains( 0 );
+			bool thisContainsFeaturesKey = Contains( FeatureConstants.All );
+			bool thatContainsFeaturesKey = that.Contains( FeatureConstants.All );
 
 			if( SetEquals( that ) )
 			{

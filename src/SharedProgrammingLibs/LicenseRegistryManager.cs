@@ -68,7 +68,7 @@ namespace DrariVan.Lic
 				}
 				catch( Exception e )
 				{
-					throw new AccuResException( accResExcCode: -200, e: e );
+					throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR, e: e );
 				}
 			}
 		}
@@ -124,7 +124,7 @@ namespace DrariVan.Lic
 					{
 						if( null == regKey )
 						{
-							throw new AccuResException( accResExcCode: -200 );
+							throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR );
 						}
 
 						regKey.SetValue( valueName , licenseKey );
@@ -132,7 +132,7 @@ namespace DrariVan.Lic
 				}
 				catch( Exception e )
 				{
-					throw new AccuResException( accResExcCode: -200 , e: e );
+					throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR , e: e );
 				}
 			}
 		}
@@ -222,7 +222,7 @@ namespace DrariVan.Lic
 				}
 				catch( Win32Exception w )
 				{
-					throw new AccuResException( -200 , w );
+					throw new AccuResException( AccuResult.ERR_REGISTRY_ACCESS_ERROR , w );
 				}
 			}
 
@@ -289,7 +289,7 @@ namespace DrariVan.Lic
 				}
 				catch( Win32Exception w )
 				{
-					throw new AccuResException( -200, w );
+					throw new AccuResException( AccuResult.ERR_REGISTRY_ACCESS_ERROR, w );
 				}
 			}
 		}
@@ -352,7 +352,7 @@ namespace DrariVan.Lic
 				}
 				catch( Win32Exception w )
 				{
-					throw new AccuResException( accResExcCode: -200 , e: w );
+					throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR , e: w );
 				}
 			}
 
@@ -411,7 +411,7 @@ namespace DrariVan.Lic
 				}
 				catch( Win32Exception w )
 				{
-					throw new AccuResException( accResExcCode: -200 , e: w );
+					throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR , e: w );
 				}
 			}
 
@@ -455,7 +455,7 @@ namespace DrariVan.Lic
 						newRegKey = currentKey.CreateSubKey( keyPathParts[i] );
 						if( null == newRegKey )
 						{
-							throw new AccuResException( accResExcCode: -200 );
+							throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR );
 						}
 						currentKey.Close();
 						currentKey = newRegKey;
@@ -471,7 +471,7 @@ namespace DrariVan.Lic
 								newRegKey = currentKey.CreateSubKey( keyPathParts[0] );
 								if( null == newRegKey )
 								{
-									throw new AccuResException( accResExcCode: -200 );
+									throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR );
 								}
 								currentKey.Close();
 								currentKey = newRegKey;
@@ -485,7 +485,7 @@ namespace DrariVan.Lic
                                 newRegKey = previousKey.OpenSubKey( keyPathParts[i - 1] , true );
 								if( null == newRegKey )
 								{
-									throw new AccuResException( accResExcCode: -200 );
+									throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR );
 								}
 								previousKey.Close();
 								previousKey = null;
@@ -493,7 +493,7 @@ namespace DrariVan.Lic
 								currentKey = newRegKey.CreateSubKey( keyPathParts[i] );
 								if( null == currentKey )
 								{
-									throw new AccuResException( accResExcCode: -200 );
+									throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR );
 								}
 								newRegKey.Close();
 								newRegKey = null;
@@ -563,7 +563,7 @@ namespace DrariVan.Lic
 							newRegKey = currentKey.OpenSubKey( keyPathParts[i] , true );
 							if( null == newRegKey )
 							{
-								throw new AccuResException( accResExcCode: -200 );
+								throw new AccuResException( accResExcCode: AccuResult.ERR_REGISTRY_ACCESS_ERROR );
 							}
 							currentKey.Close();
 							currentKey = newRegKey;

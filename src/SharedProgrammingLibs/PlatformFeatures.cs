@@ -66,7 +66,7 @@ namespace DrariVan.Lic
 						return p;
 					}
 				}
-				throw new AccuResException( accResExcCode: -1 );
+				throw new AccuResException( accResExcCode: AccuResult.ERR_GEN_ERROR );
 			}
 		}
 
@@ -79,13 +79,13 @@ namespace DrariVan.Lic
 			{
 				if( 1 != Count )
 				{
-					throw new AccuResException( accResExcCode: -1 );
+					throw new AccuResException( accResExcCode: AccuResult.ERR_GEN_ERROR );
 				}
 				foreach( short p in Keys )
 				{
 					return p;
 				}
-				throw new AccuResException( accResExcCode: -1 );
+				throw new AccuResException( accResExcCode: AccuResult.ERR_GEN_ERROR );
 			}
 		}
 

@@ -53,7 +53,7 @@ namespace DrariVan.Lic
 			}
 			if (pool == null)
 			{
-				throw new AccuResException(-61);
+				throw new AccuResException(AccuResult.ERR_POOL_NAME_INVALID);
 			}
 			return pool;
 		}
