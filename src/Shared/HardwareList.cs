@@ -261,9 +261,9 @@ namespace DrariVan.Lic
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (Hardware hList in Values)
+            foreach (Hardware hardware in Values)
             {
-                sb.AppendFormat("[{0}={1} : \"{2}\"],", hList.PlatformId, hList.PlatformName, hList.HardwareInformation);
+                sb.AppendFormat("[{0}={1} : \"{2}\"],", hardware.PlatformId, hardware.PlatformName, hardware.HardwareInformation);
             }
 
             return sb.ToString().Trim(new char[] { ',' });

@@ -64,21 +64,21 @@ namespace DrariVan.Lic
                 {
                     if (licenseReplacement.Features.ContainsKey(platform))
                     {
-                        int i = licenseReplacement.Features[platform].CompareTo(licenseExisting.Features[platform]);
-                        switch (i)
+                        int comparison = licenseReplacement.Features[platform].CompareTo(licenseExisting.Features[platform]);
+                        switch (comparison)
                         {
                             case -1:
-                                LicenseType type1 = licenseExisting.IsEvalution ? LicenseType.HighEval :  LicenseType.HighPaid;
-                                LicenseType type2 = licenseReplacement.IsEvalution ? LicenseType.LowEval : LicenseType.LowPaid;
-                                if (LicenseConflict.Resolution.Prompt == LicenseConflict.GetResolution(type1, type2))
+                                LicenseType highExisting = licenseExisting.IsEvalution ? LicenseType.HighEval :  LicenseType.HighPaid;
+                                LicenseType lowReplacement = licenseReplacement.IsEvalution ? LicenseType.LowEval : LicenseType.LowPaid;
+                                if (LicenseConflict.Resolution.Prompt == LicenseConflict.GetResolution(highExisting, lowReplacement))
                                 {
                                     return true;
                                 }
                                 break;
                             case 1:
-                                LicenseType type3 = licenseExisting.IsEvalution ? LicenseType.LowEval : LicenseType.LowPaid;
-                                LicenseType type4 = licenseReplacement.IsEvalution ? LicenseType.HighEval : LicenseType.HighPaid;
-                                if (LicenseConflict.Resolution.Prompt == LicenseConflict.GetResolution(type3, type4))
+                                LicenseType lowExisting = licenseExisting.IsEvalution ? LicenseType.LowEval : LicenseType.LowPaid;
+                                LicenseType highReplacement = licenseReplacement.IsEvalution ? LicenseType.HighEval : LicenseType.HighPaid;
+                                if (LicenseConflict.Resolution.Prompt == LicenseConflict.GetResolution(lowExisting, highReplacement))
                                 {
                                     return true;
                                 }
