@@ -25,12 +25,12 @@ namespace DrariVan.Lic
             try
             {
                 String[] pathInfo = keyPath.Split( new char[] { '\\' } );
-                bool overwriteMode = false;
+                bool createMode = false;
 
-                parentKeyObj = rootKey;		// ggf. existiert der Schl端ssel bereits (in Win98)
+                parentKeyObj = rootKey;		// ggf. existiert der Schlüssel bereits (in Win98)
                 for ( i = 0; i < pathInfo.Length; i++ )
                 {
-                    if ( overwriteMode )
+                    if ( createMode )
                     {
                         keyObj = parentKeyObj.CreateSubKey( pathInfo[ i ] );
                         if ( null == keyObj )
@@ -42,7 +42,7 @@ namespace DrariVan.Lic
                     }
 
                     keyObj = parentKeyObj.OpenSubKey( pathInfo[ i ] );
-                    if ( null == keyObj )			// Schl端ssel existiert noch nicht
+                    if ( null == keyObj )			// Schlüssel existiert noch nicht
                     {
                         if ( 0 == i )
                         {
@@ -68,7 +68,7 @@ namespace DrariVan.Lic
                             keyObj.Close();
                             keyObj = null;
                         }
-                        overwriteMode = true;
+                        createMode = true;
                         continue;
                     }
 
@@ -122,9 +122,8 @@ namespace DrariVan.Lic
                         }
                         else
                         {
-                            // den letzten Schl端ssel 端berschreiben
+                            // den letzten Schlüssel überschreiben
                             keyObj.Close();
-                            keyObj = null;
                             keyObj = parentKeyObj.OpenSubKey( pathInfo[ i ], true );
                             if ( null == keyObj )
                                 throw new AccuResException( new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 50 ) );
