@@ -55,9 +55,7 @@ namespace DrariVan.Lic
 
 		public static UInt32[] DefaultSolutionKey
 		{get{
-				UInt32[] key = new UInt32[ 4 ];
-
-				return key;
+				return new UInt32[ 4 ];
 			}
 		}
 
@@ -78,9 +76,9 @@ namespace DrariVan.Lic
 				if ( !page.Request.IsSecureConnection )
 				{
 					//redirect to secure server
-					string nonSecureUrl = DeplData.SSLServer +
+					string secureUrl = DeplData.SSLServer +
 										page.Request.Url.PathAndQuery;
-					page.Response.Redirect( nonSecureUrl, false );
+					page.Response.Redirect( secureUrl, false );
 				}
 			}
         }
@@ -88,15 +86,14 @@ namespace DrariVan.Lic
 		public static object ReadXMLData( string xmlName, SharedConfig.XMLType xmlType,
 			Type type )
 		{
-			return ReadXMLData( xmlName, xmlType, type, (Int16)0 );
+			return ReadXMLData( xmlName, xmlType, type, 0 );
 		}
 
 		public static object ReadXMLData( string xmlName,
 				SharedConfig.XMLType xmlType, Type type, Int16 product )	// 20100504 product hinzu
 		{
 			Object obj = null;
-			string strAccessPath = null;
-			strAccessPath = XMLRootDir;
+			string strAccessPath = XMLRootDir;
 			switch( xmlType )
 			{
 				case XMLType.CONFIG:

@@ -131,66 +131,56 @@ namespace DrariVan.Lic
             XmlElement elem = null;
             if ((elem = licenseNode["AccessKey"]) != null)
             {
-                node = elem;
-                this.AccessKey = node.InnerText;
+                this.AccessKey = elem.InnerText;
             }
             if ((elem = licenseNode["Category"]) != null)
             {
-                node = elem;
-                if ((xa = node.Attributes["ID"]) != null)
+                if ((xa = elem.Attributes["ID"]) != null)
                     Category = Convert.ToInt16(xa.Value);
             }
 
             if ((elem = licenseNode["Product"]) != null)
             {
-                node = elem;
-                ProductName = node.InnerText;
-                if ((xa = node.Attributes["ID"]) != null)
+                ProductName = elem.InnerText;
+                if ((xa = elem.Attributes["ID"]) != null)
                     Product = Convert.ToInt16(xa.Value);
             }
 
             if ((elem = licenseNode["Parent"]) != null)
             {
-                node = elem;
-                ParentName = node.InnerText;
-                if ((xa = node.Attributes["ID"]) != null)
+                ParentName = elem.InnerText;
+                if ((xa = elem.Attributes["ID"]) != null)
                     ParentAccessKey = xa.Value;
             }
 
             if ((elem = licenseNode["Edition"]) != null)
             {
-                node = elem;
-                Edition = node.InnerText;
+                Edition = elem.InnerText;
             }
 
             if ((elem = licenseNode["VersionFirst"]) != null)
             {
-                node = elem;
-                VersionFirst = node.InnerText;
+                VersionFirst = elem.InnerText;
             }
 
             if ((elem = licenseNode["VersionLast"]) != null)
             {
-                node = elem;
-                VersionLast = node.InnerText;
+                VersionLast = elem.InnerText;
             }
 
             if ((elem = licenseNode["LicenseKey"]) != null)
             {
-                node = elem;
-                LicenseKey = node.InnerText;
+                LicenseKey = elem.InnerText;
             }
 
             if ((elem = licenseNode["SolutionKey"]) != null)
             {
-                node = elem;
-                SolutionKey = node.InnerText;
+                SolutionKey = elem.InnerText;
             }
 
             if ((elem = licenseNode["MetaAttributes"]) != null)
             {
-                node = elem;
-                this.MetaAttributes = new MetadataDictionary(node.InnerText);
+                this.MetaAttributes = new MetadataDictionary(elem.InnerText);
             }
 
             XmlNodeList platformsNodes = licenseNode.SelectNodes("lic:Platforms/lic:Platform", xmlns);

@@ -32,11 +32,10 @@ namespace DrariVan.Lic
 		{
 			string regValueName = licenseDescriptor.GetDescription();
 
-			bool isWin2kSP3Present = false;
 			OperatingSystem osInfo = Environment.OSVersion;
-			isWin2kSP3Present = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
+			bool isWindows2000 = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
 
-			if( isWin2kSP3Present )
+			if( isWindows2000 )
 			{
 				WriteAccessKey( regValueName, accessKey, (InteropRegistrySAMs)0 );
 			}
@@ -54,14 +53,11 @@ namespace DrariVan.Lic
 
 		private static void WriteAccessKey( string regValueName, string accessKey, InteropRegistrySAMs samDesired )
 		{
-			InteropRegistryKey rootKey = null;//HKCR
-			InteropRegistryKey regKey = null;// Location
-
-			using( rootKey = new InteropRegistryKey( InteropRegistryNode.ClassesRoot, InteropRegistrySAMs.Write | samDesired ) )
+			using( InteropRegistryKey rootKey = new InteropRegistryKey( InteropRegistryNode.ClassesRoot, InteropRegistrySAMs.Write | samDesired ) )
 			{
 				try
 				{
-					using( regKey = rootKey.OpenSubKey( EvalAccessKeyRegKey ) )
+					using( InteropRegistryKey regKey = rootKey.OpenSubKey( EvalAccessKeyRegKey ) )
 					{
 						regKey.SetValue( regValueName, accessKey );
 					}
@@ -82,7 +78,7 @@ namespace DrariVan.Lic
 		///</summary>
 		public static void WriteLicenseKey( LicenseDescriptor licenseDescriptor , string licenseKey )
 		{
-			string solutionName = string.Format( "{0}", LicenseKeyDefaultSolutionName );
+			string solutionName = LicenseKeyDefaultSolutionName;
 			string valueName = licenseDescriptor.GetDescription();
 
 			WriteLicenseKey( solutionName, valueName, licenseKey );
@@ -90,11 +86,10 @@ namespace DrariVan.Lic
 
 		private static void WriteLicenseKey( string subKeyName , string valueName , string licenseKey )
 		{
-			bool isWin2kSP3Present = false;
 			OperatingSystem osInfo = Environment.OSVersion;
-			isWin2kSP3Present = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
+			bool isWindows2000 = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
 
-			if( isWin2kSP3Present )
+			if( isWindows2000 )
 			{
 				WriteLicenseKey( subKeyName, valueName, licenseKey, (InteropRegistrySAMs)0 );
 			}
@@ -112,15 +107,13 @@ namespace DrariVan.Lic
 
 		private static void WriteLicenseKey( string subKeyName , string valueName , string licenseKey , InteropRegistrySAMs samDesired )
 		{
-			InteropRegistryKey rootKey = null;//HKEY_LOCAL_MACHINE
-			InteropRegistryKey regKey = null;
 			string regValueName = string.Format( "{0}\\{1}", LicenseKeyBaseRegKey , subKeyName );
 
-			using( rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Write | samDesired ) )
+			using( InteropRegistryKey rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Write | samDesired ) )
 			{
 				try
 				{
-					using( regKey = rootKey.CreateSubKey( regValueName ) )
+					using( InteropRegistryKey regKey = rootKey.CreateSubKey( regValueName ) )
 					{
 						if( null == regKey )
 						{
@@ -142,7 +135,7 @@ namespace DrariVan.Lic
 		///</summary>
 		public static string[] GetLicenseKey( LicenseDescriptor licenseDescriptor )
 		{
-			string solutionName = string.Format( "{0}" , LicenseKeyDefaultSolutionName );
+			string solutionName = LicenseKeyDefaultSolutionName;
 			string valueName = licenseDescriptor.GetDescription();
 
 			return GetLicenseKey( solutionName , valueName );
@@ -157,11 +150,10 @@ namespace DrariVan.Lic
 		{
 			List<string> licenseKeys = new List<string>();
 
-			bool isWin2kSP3Present = false;
 			OperatingSystem osInfo = Environment.OSVersion;
-			isWin2kSP3Present = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
+			bool isWindows2000 = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
 
-			if( isWin2kSP3Present )
+			if( isWindows2000 )
 			{
 				licenseKeys.Add( GetLicenseKey( subKeyName, valueName, (InteropRegistrySAMs)0 ) );
 			}
@@ -201,15 +193,13 @@ namespace DrariVan.Lic
 		/// <param name="samDesired">The sam desired.</param>
 		private static string GetLicenseKey( string subKeyName , string valueName , InteropRegistrySAMs samDesired )
 		{
-			InteropRegistryKey rootKey = null;//HKEY_LOCAL_MACHINE
-			InteropRegistryKey regKey = null;
 			string value = "";
 
-			using( rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Read | samDesired ) )
+			using( InteropRegistryKey rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Read | samDesired ) )
 			{
 				try
 				{
-					using( regKey = rootKey.OpenSubKey( LicenseKeyBaseRegKey + @"\" + subKeyName ) )
+					using( InteropRegistryKey regKey = rootKey.OpenSubKey( LicenseKeyBaseRegKey + @"\" + subKeyName ) )
 					{
 						if( null == regKey )
 						{
@@ -234,7 +224,7 @@ namespace DrariVan.Lic
 		/// </summary>
 		public static void DeleteLicenseKey( LicenseDescriptor licenseDescriptor )
 		{
-			string solutionName = string.Format( "{0}" , LicenseKeyDefaultSolutionName );
+			string solutionName = LicenseKeyDefaultSolutionName;
 			string valueName = licenseDescriptor.GetDescription();
 			
 			DeleteLicenseKey( solutionName , valueName );
@@ -242,11 +232,10 @@ namespace DrariVan.Lic
 
 		private static void DeleteLicenseKey( string subKeyName, string valueName )
 		{
-			bool isWin2kSP3Present = false;
 			OperatingSystem osInfo = Environment.OSVersion;
-			isWin2kSP3Present = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
+			bool isWindows2000 = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
 
-			if( isWin2kSP3Present )
+			if( isWindows2000 )
 			{
 				DeleteLicenseKey( subKeyName, valueName, (InteropRegistrySAMs)0 );
 			}
@@ -270,14 +259,11 @@ namespace DrariVan.Lic
 		/// <param name="samDesired">The sam desired.</param>
 		private static void DeleteLicenseKey( string subKeyName , string valueName , InteropRegistrySAMs samDesired )
 		{
-			InteropRegistryKey rootKey = null;//HKEY_LOCAL_MACHINE
-			InteropRegistryKey regKey = null;
-
-			using( rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Write | samDesired ) )
+			using( InteropRegistryKey rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Write | samDesired ) )
 			{
 				try
 				{
-					using( regKey = rootKey.OpenSubKey( LicenseKeyBaseRegKey + @"\" + subKeyName ) )
+					using( InteropRegistryKey regKey = rootKey.OpenSubKey( LicenseKeyBaseRegKey + @"\" + subKeyName ) )
 					{
 						if( null == regKey )
 						{
@@ -304,11 +290,10 @@ namespace DrariVan.Lic
 		public static string GetImageGearRootDirectory( string versionSubKey )
 		{
 			string rootDir = "";
-			bool isWin2kSP3Present = false;
 			OperatingSystem osInfo = Environment.OSVersion;
-			isWin2kSP3Present = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
+			bool isWindows2000 = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
 
-			if( isWin2kSP3Present )
+			if( isWindows2000 )
 			{
 				rootDir = GetImageGearRootDirectory( versionSubKey, (InteropRegistrySAMs)0 );
 			}
@@ -331,15 +316,13 @@ namespace DrariVan.Lic
 
 		private static string GetImageGearRootDirectory( string versionSubKey, InteropRegistrySAMs samDesired )
 		{
-			InteropRegistryKey rootKey = null;//HKEY_LOCAL_MACHINE
-			InteropRegistryKey regKey = null;
 			string rootDir = "";
 
-			using( rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine, InteropRegistrySAMs.Read | samDesired ) )
+			using( InteropRegistryKey rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine, InteropRegistrySAMs.Read | samDesired ) )
 			{
 				try
 				{
-					using( regKey = rootKey.OpenSubKey( ImGearRootDirRegistryKey + @"\" + versionSubKey ) )
+					using( InteropRegistryKey regKey = rootKey.OpenSubKey( ImGearRootDirRegistryKey + @"\" + versionSubKey ) )
 					{
 						if( null == regKey )
 						{
@@ -364,11 +347,10 @@ namespace DrariVan.Lic
 		public static string GetImageGearType( string versionSubKey )
 		{
 			string type = "";
-			bool isWin2kSP3Present = false;
 			OperatingSystem osInfo = Environment.OSVersion;
-			isWin2kSP3Present = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
+			bool isWindows2000 = ( ( osInfo.Platform == PlatformID.Win32NT ) && ( osInfo.Version.Major == 5 ) && ( osInfo.Version.Minor == 0 ) );
 
-			if( isWin2kSP3Present )
+			if( isWindows2000 )
 			{
 				type = GetImageGearType( versionSubKey, (InteropRegistrySAMs)0 );
 			}
@@ -390,15 +372,13 @@ namespace DrariVan.Lic
 		}
 		private static string GetImageGearType( string versionSubKey , InteropRegistrySAMs samDesired )
 		{
-			InteropRegistryKey rootKey = null;//HKEY_LOCAL_MACHINE
-			InteropRegistryKey regKey = null;
 			string type = "";
 
-			using( rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Read | samDesired ) )
+			using( InteropRegistryKey rootKey = new InteropRegistryKey( InteropRegistryNode.LocalMachine , InteropRegistrySAMs.Read | samDesired ) )
 			{
 				try
 				{
-					using( regKey = rootKey.OpenSubKey( ImGearRootDirRegistryKey + @"\" + versionSubKey ) )
+					using( InteropRegistryKey regKey = rootKey.OpenSubKey( ImGearRootDirRegistryKey + @"\" + versionSubKey ) )
 					{
 						if( null == regKey )
 						{

@@ -17,8 +17,7 @@ namespace DrariVan.Lic
 				int charCount = utf8Decode.GetCharCount(todecode_byte, 0, todecode_byte.Length);
 				char[] decoded_char = new char[charCount];
 				utf8Decode.GetChars(todecode_byte, 0, todecode_byte.Length, decoded_char, 0);
-				string result = new String(decoded_char);
-				return result;
+				return new String(decoded_char);
 			}
 			catch (Exception)
 			{
@@ -29,11 +28,9 @@ namespace DrariVan.Lic
 		{
 			try
 			{
-				byte[] todecode_byte = new byte[data.Length];
-				todecode_byte = System.Text.Encoding.UTF8.GetBytes(data);
+				byte[] toencode_byte = System.Text.Encoding.UTF8.GetBytes(data);
 		
-				string result = Convert.ToBase64String(todecode_byte);
-				return result;
+				return Convert.ToBase64String(toencode_byte);
 			}
 			catch (Exception)
 			{
