@@ -5,7 +5,7 @@ namespace DrariVan.Lic
 {
     public class Hardware
     {
-        #region Constuctors
+        #region Constructors
 
         public Hardware() { }
 

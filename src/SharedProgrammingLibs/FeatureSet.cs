@@ -7,8 +7,8 @@ namespace DrariVan.Lic
 {
 	/// <summary>
 	/// Represents a set of supported features for a particular platform.
-	/// The AccuResult class will store a dictionary of these keyed on a 
-	/// platform String
+	/// The PlatformFeatures class stores a dictionary of these keyed on the
+	/// platform
 	/// </summary>
 	public class FeatureSet : HashSet<int> , IComparable
 	{
