@@ -124,6 +124,7 @@ namespace DrariVan.Lic
                         {
                             // den letzten Schlüssel überschreiben
                             keyObj.Close();
+                            keyObj = null;
                             keyObj = parentKeyObj.OpenSubKey( pathInfo[ i ], true );
                             if ( null == keyObj )
                                 throw new AccuResException( new AccuResult( clsType, AccuResult.ERR_REGISTRY_ACCESS_ERROR, 50 ) );
