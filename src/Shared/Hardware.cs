@@ -73,8 +73,10 @@ namespace DrariVan.Lic
 
             if (!string.IsNullOrEmpty(hardware) && !string.IsNullOrEmpty(HardwareInformation))
             {
-                int index = HardwareInformation.IndexOf(PrefixHardwareInformation(hardware), StringComparison.CurrentCultureIgnoreCase);
-                if (index >= 0)
+                // Match whole entries; hardware of no known kind counts as present, so it is never added
+                string prefixedHardware = PrefixHardwareInformation(hardware);
+                int index = string.Format(",{0},", HardwareInformation.Replace(" ", "")).IndexOf(string.Format(",{0},", prefixedHardware), StringComparison.CurrentCultureIgnoreCase);
+                if (index >= 0 || string.IsNullOrEmpty(prefixedHardware))
                 {
                     exists = true;
                 }
@@ -103,7 +105,7 @@ namespace DrariVan.Lic
             string[] values = hardware.Replace(" ", "").Split(new char[] { ',' });
             foreach (string value in values)
             {
-                if (!string.IsNullOrEmpty(prefixedHardware))
+                if (!string.IsNullOrEmpty(prefixedHardware) && !prefixedHardware.EndsWith(","))
                 {
                     prefixedHardware += ",";
                 }
@@ -143,7 +145,7 @@ namespace DrariVan.Lic
                 }
             }
 
-            return prefixedHardware;
+            return prefixedHardware.TrimEnd(new char[] { ',' });
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using System.Security.Cryptography;
@@ -94,7 +95,7 @@ namespace DrariVan.Lic
             this.Category = that.Category;
             this.VersionFirst = that.VersionFirst;
             this.VersionLast = that.VersionLast;
-            this.MetaAttributes = that.MetaAttributes;
+            this.MetaAttributes = new MetadataDictionary(that.MetaAttributes);
             this.Duration = that.Duration;
             this.MaxTrials = that.MaxTrials;
             this.ExpirationDate = that.ExpirationDate;
@@ -311,7 +312,7 @@ namespace DrariVan.Lic
             {
                 List<string> targets = new List<string>();
                 float version;
-                if (float.TryParse(VersionLast, out version))
+                if (float.TryParse(VersionLast, NumberStyles.Float, CultureInfo.InvariantCulture, out version))
                 {
                     if ((Hardware != null) && (Hardware.Count > 0))
                     {
@@ -334,6 +335,12 @@ namespace DrariVan.Lic
                 }
                 return targets.ToArray();
             }
+        }
+
+        // Targets of a license that has platforms, none for one without: those are told apart by Hardware and Features
+        string[] PlatformTargets
+        {
+            get { return (0 < Hardware.Count || 0 < Features.Count) ? Targets : new string[0]; }
         }
 
         public override string ToString()
@@ -424,7 +431,7 @@ namespace DrariVan.Lic
                 if (this.RestMand != that.RestMand) return false;
                 if (this.SolutionKey != that.SolutionKey) return false;
                 if (this.StorageType != that.StorageType) return false;
-                if (!SameTargets(this.Targets, that.Targets)) return false;
+                if (!SameTargets(this.PlatformTargets, that.PlatformTargets)) return false;
                 if (this.VersionFirst != that.VersionFirst) return false;
                 if (this.VersionLast != that.VersionLast) return false;
 
@@ -499,7 +506,7 @@ namespace DrariVan.Lic
                 hash = 13 * hash + this.RestMand.GetHashCode();
                 hash = 13 * hash + (this.SolutionKey ?? "").GetHashCode();
                 hash = 13 * hash + this.StorageType.GetHashCode();
-                hash = 13 * hash + string.Join(",", this.Targets).GetHashCode();
+                hash = 13 * hash + string.Join(",", this.PlatformTargets).GetHashCode();
                 hash = 13 * hash + (this.VersionFirst ?? "").GetHashCode();
                 hash = 13 * hash + (this.VersionLast ?? "").GetHashCode();
                 hash = 13 * hash + this.Hardware.Count.GetHashCode();

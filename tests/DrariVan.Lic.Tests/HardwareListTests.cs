@@ -23,6 +23,7 @@ namespace DrariVan.Lic.Tests
                 Hardware.PrefixHardwareInformation("1245-A1FE, 00-19-B9-41-C0-21,0123456789,mac-0C-41-02-D9-7B-05"));
             Assert.Equal("MAC-00:19:B9:41:C0:21,MAC-00-19-b9-41-c0-2f",
                 Hardware.PrefixHardwareInformation("00:19:B9:41:C0:21,00-19-b9-41-c0-2f"));
+            Assert.Equal("HDD-1245-A1FE,HOST-0123456789", Hardware.PrefixHardwareInformation("1245-A1FE,unknown,0123456789,unknown"));
         }
 
         [Fact]
@@ -34,9 +35,10 @@ namespace DrariVan.Lic.Tests
             Assert.Equal(AddHardwareResult.HardwareExists, list.AddHardware(Mac, 2));
             Assert.Equal(AddHardwareResult.ExceedsMaxRegistrations, list.AddHardware(Host, 2));
             Assert.Equal(AddHardwareResult.HardwareAdded, list.AddHardware(Host, -1));
-            Assert.Equal("HDD-1245-A1FE,MAC-00-19-B9-41-C0-21,HOST-0123456789", list.GetPlatform(1).HardwareInformation);
-            Assert.Equal("MAC-00-19-B9-41-C0-21,HOST-0123456789", list.GetPlatform(2).HardwareInformation);
-            Assert.Equal(3, list.GetPlatform(1).HardwareCount);
+            Assert.Equal(AddHardwareResult.HardwareAdded, list.AddHardware("1245-A1", -1));
+            Assert.Equal("HDD-1245-A1FE,MAC-00-19-B9-41-C0-21,HOST-0123456789,HDD-1245-A1", list.GetPlatform(1).HardwareInformation);
+            Assert.Equal("MAC-00-19-B9-41-C0-21,HOST-0123456789,HDD-1245-A1", list.GetPlatform(2).HardwareInformation);
+            Assert.Equal(4, list.GetPlatform(1).HardwareCount);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using DrariVan.Lic;
 using Xunit;
 
@@ -43,6 +44,8 @@ namespace DrariVan.Lic.Tests
             Assert.Equal(runtime.GetHashCode(), new CopiedLicense(runtime).GetHashCode());
             Assert.True(copy.Equals(eval));
             Assert.Equal(eval.GetHashCode(), copy.GetHashCode());
+            copy.MetaAttributes["seats"] = "6";
+            Assert.Equal("5", eval.MetaAttributes["seats"]);
         }
 
         [Fact]
@@ -57,6 +60,19 @@ namespace DrariVan.Lic.Tests
             Assert.Equal(new string[] { "5-1-19", "5-2-19" }, LicenseConfigParserTests.Parse()["PROD-1"].Targets);
             AccuResException e = Assert.Throws<AccuResException>(() => none.Targets);
             Assert.Equal(AccuResult.ERR_LIC_ATTRIBUTES_MISSING, e.AccuRes.Code);
+            Assert.True(none.Equals(LicenseConfigParserTests.ParseLicense("NONE-1", "<VersionLast>19.1</VersionLast>")));
+            Assert.False(none.Equals(hardware));
+
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(new string[] { "5-3-19" }, hardware.Targets);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
