@@ -71,12 +71,14 @@ namespace DrariVan.Lic
 
         public static void RedirectToSSLServer( System.Web.UI.Page page )
         {
-			if( DeplData.UseSSL )
+			// an unreadable settings file raises its error here; DeplData would drop it and give null
+			SharedConfigDeplData deplData = (SharedConfigDeplData)ReadXMLData( "SharedConfig.xml", XMLType.CONFIG, typeof(SharedConfigDeplData) );
+			if( deplData.UseSSL )
 			{
 				if ( !page.Request.IsSecureConnection )
 				{
 					//redirect to secure server
-					string secureUrl = DeplData.SSLServer +
+					string secureUrl = deplData.SSLServer +
 										page.Request.Url.PathAndQuery;
 					page.Response.Redirect( secureUrl, false );
 				}

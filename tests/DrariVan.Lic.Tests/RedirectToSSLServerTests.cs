@@ -81,6 +81,9 @@ namespace DrariVan.Lic.Tests
 
             File.WriteAllText(ConfigFile, "<SharedConfigDeplData><UseSSL>false</UseSSL></SharedConfigDeplData>");
             Assert.Equal("200 ", host.Get("secure.aspx", "user=1"));
+
+            File.WriteAllText(ConfigFile, "<SharedConfigDeplData><UseSSL>");
+            Assert.Throws<InvalidOperationException>(() => SharedConfig.RedirectToSSLServer(null));
         }
     }
 }
