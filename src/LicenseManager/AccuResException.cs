@@ -54,8 +54,13 @@ namespace DrariVan.Lic
         protected AccuResException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            ExceptionStackPoint point = GetExceptionStackPoint();
-            this.AccuRes = new AccuResult(point.method, -1, point.line);
+            this.AccuRes = (AccuResult)info.GetValue("AccuRes", typeof(AccuResult));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("AccuRes", this.AccuRes);
         }
 
         public AccuResException(int accResExcCode) : base(AccuResult.StringFromCode(accResExcCode))
@@ -92,8 +97,9 @@ namespace DrariVan.Lic
             string tabs = "\t";
             while (inner != null)
             {
-                result.AppendFormat("{0}Inner: {1}", tabs, inner.Message);
-                result.Append(inner.StackTrace.Replace("\n", String.Format("{0}\n", tabs)));
+                result.AppendFormat("{0}Inner: {1}\n", tabs, inner.Message);
+                if (inner.StackTrace != null)
+                    result.AppendFormat("{0}{1}\n", tabs, inner.StackTrace.Replace("\n", String.Format("\n{0}", tabs)));
                 tabs += "\t";
                 inner = inner.InnerException;
             }

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using DrariVan.Lic;
 using Xunit;
 
@@ -25,6 +27,19 @@ namespace DrariVan.Lic.Tests
             Assert.Equal(-76, e.AccuRes.Code);
             Assert.Equal("ERR_LICS_EXHAUSTED", e.Message);
             Assert.Equal("DrariVan.Lic.Tests.AccuResultTests.Raise", e.AccuRes.ClassName);
+
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, e);
+                stream.Position = 0;
+                AccuResException copy = (AccuResException)new BinaryFormatter().Deserialize(stream);
+                Assert.Equal(-76, copy.AccuRes.Code);
+                Assert.Equal("DrariVan.Lic.Tests.AccuResultTests.Raise", copy.AccuRes.ClassName);
+            }
+
+            string text = new AccuResException(AccuResult.ERR_GEN_ERROR, new AccuResException(AccuResult.ERR_GEN_ERROR, e)).ToString();
+            Assert.Contains("\tInner: ERR_GEN_ERROR\n\t\tInner: ERR_LICS_EXHAUSTED\n\t\t", text);
+            Assert.DoesNotContain("\n ", text);
         }
 
         [Fact]
