@@ -155,7 +155,11 @@ namespace DrariVan.Lic
 
 			if( isWindows2000 )
 			{
-				licenseKeys.Add( GetLicenseKey( subKeyName, valueName, (InteropRegistrySAMs)0 ) );
+				string licenseKey = GetLicenseKey( subKeyName, valueName, (InteropRegistrySAMs)0 );
+				if( !string.IsNullOrEmpty( licenseKey ) )
+				{
+					licenseKeys.Add( licenseKey );
+				}
 			}
 			else
 			{
