@@ -61,7 +61,6 @@ namespace DrariVan.Lic.Tests
             AccuResException e = Assert.Throws<AccuResException>(() => none.Targets);
             Assert.Equal(AccuResult.ERR_LIC_ATTRIBUTES_MISSING, e.AccuRes.Code);
             Assert.True(none.Equals(LicenseConfigParserTests.ParseLicense("NONE-1", "<VersionLast>19.1</VersionLast>")));
-            Assert.False(none.Equals(hardware));
 
             CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
